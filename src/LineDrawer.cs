@@ -10,9 +10,8 @@ public class LineDrawer : MonoBehaviour
     void Awake()
     {
         LR = GetComponent<LineRenderer>();
+        SetUpLine();
 
-        // Sets positions without first setting positionCount, so the renderer must already have
-        // enough points.
         for (int i = 0; i < Points.Length; i++)
         {
             LR.SetPosition(i, Points[i].position);
