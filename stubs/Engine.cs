@@ -27,7 +27,7 @@ namespace UnityEngine
         {
             FrameCount++;
             Time.deltaTime = deltaTime;
-            var behaviours = Objects.Where(o => o.Active).SelectMany(o => o.Components).OfType<MonoBehaviour>().ToArray();
+            var behaviours = Object.FindObjectsOfType<MonoBehaviour>();
 
             foreach (var behaviour in behaviours.Where(b => b.Live && !b.Awoken))
             {

@@ -132,7 +132,7 @@ namespace UnityEngine
         internal bool Awoken;
         internal bool Started;
 
-        internal bool Live => !Destroyed && gameObject.Active;
+        internal bool Live => gameObject.Active;
 
         public void StartCoroutine(IEnumerator body)
         {
