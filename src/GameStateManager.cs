@@ -25,8 +25,11 @@ public class GameStateManager : MonoBehaviour
                 }
 
                 _SelectedCreature = value;
-                // Assigning null throws here, since the property is called on the new value.
-                _SelectedCreature.Selected = value ? true : false;
+                // Assigning null only clears the selection.
+                if (_SelectedCreature != null)
+                {
+                    _SelectedCreature.Selected = value ? true : false;
+                }
             }
         }
     }

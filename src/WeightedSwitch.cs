@@ -17,8 +17,8 @@ public class WeightedSwitch : SwitchObject
 
         set
         {
-            // Each new contact while pressed fires the on event and sound again.
-            if (value >= 1)
+            // Each new contact while pressed fires the on event and sound again; a body leaving doesn't.
+            if (value >= 1 && value > _Contacts)
             {
                 SwitchEnabled = true;
                 Anim.SetBool("Pressed", true);
@@ -33,6 +33,7 @@ public class WeightedSwitch : SwitchObject
             else if (value < 0)
             {
                 Contacts = 0;
+                return;
             }
             _Contacts = value;
         }

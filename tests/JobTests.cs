@@ -62,6 +62,10 @@ public class JobTests
         Assert.True(AnimatorBool(Level.Green, "Selected"));
         Assert.False(Level.Purple.GetComponentInChildren<CreatureController>().enabled);
         Assert.False(AnimatorBool(Level.Purple, "Selected"));
+
+        Level.GameState.SelectedCreature = null;
+        Assert.Null(Level.GameState.SelectedCreature);
+        Assert.False(Level.Green.GetComponentInChildren<CreatureController>().enabled);
     }
 
     [Fact]
