@@ -28,7 +28,7 @@ public class GameStateManager : MonoBehaviour
                 // Assigning null only clears the selection.
                 if (_SelectedCreature != null)
                 {
-                    _SelectedCreature.Selected = value ? true : false;
+                    _SelectedCreature.Selected = true;
                 }
             }
         }
