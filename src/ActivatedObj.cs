@@ -10,11 +10,11 @@ public abstract class ActivatedObj : MonoBehaviour
     {
         // Subscribes in Start so the switch's event exists; Switch must be assigned or this
         // throws.
-        Switch.SwitchToggled += new System.EventHandler<SwitchEventArgs>(OnSwitchToggled);
+        Switch.SwitchToggled += OnSwitchToggled;
     }
 
-    public void OnSwitchToggled(System.Object sender, SwitchEventArgs switchObj)
+    public void OnSwitchToggled(System.Object sender, SwitchEventArgs args)
     {
-        SetActive(switchObj.IsOn);
+        SetActive(args.IsOn);
     }
 }
