@@ -39,11 +39,8 @@ public abstract class ColorObject : MonoBehaviour
 
     void SetColor(ColorFlags color)
     {
-        Color a = ObjColor;
-        Color b = Colors.GetOverlappingColor(color);
-
         // Overlapping fades are not stopped, so a new call can run alongside an older one.
-        StartCoroutine(InterpolateColor(a, b));
+        StartCoroutine(InterpolateColor(ObjColor, Colors.GetOverlappingColor(color)));
     }
 
     protected IEnumerator InterpolateColor(Color a, Color b)

@@ -48,8 +48,7 @@ public class CreatureController : MonoBehaviour
 
         // Keeps vertical velocity so gravity and jumps are untouched while horizontal input
         // overrides.
-        Vector2 velocity = new Vector2(delta.x * speed, RB.velocity.y);
-        RB.velocity = velocity;
+        RB.velocity = new Vector2(delta.x * speed, RB.velocity.y);
 
         // Checks the new velocity, so standing still on the ground stops the animation.
         if (RB.velocity != Vector2.zero && Feet.IsGrounded)
