@@ -38,23 +38,23 @@ static class Program
         Level.Register();
         SceneManager.LoadScene(0);
         Engine.Frame(DeltaTime);
-        Show("2 before any spectrum", $"block {ColorOf(Level.Block)}, door collider enabled {Level.Door.GetComponent<Collider2D>().enabled}");
+        Show("before any spectrum", $"block {ColorOf(Level.Block)}, door collider enabled {Level.Door.GetComponent<Collider2D>().enabled}");
 
         Level.Purple.gameObject.SendMessage("OnMouseDown");
         Run(1);
-        Show("2e ColorObjEvent", $"Purple sees blue: chime played {Level.Chime.GetComponent<AudioSource>().isPlaying}");
+        Show("ColorObjEvent", $"Purple sees blue: chime played {Level.Chime.GetComponent<AudioSource>().isPlaying}");
         Level.Green.gameObject.SendMessage("OnMouseDown");
         Run(1);
         CreatureController purpleController = Level.Purple.GetComponentInChildren<CreatureController>();
         CreatureController controller = Level.Green.GetComponentInChildren<CreatureController>();
-        Show("1 select", $"selected {Level.GameState.SelectedCreature.name} (Selected {AnimatorBool(Level.Green, "Selected")}, controller {controller.enabled}); "
+        Show("select", $"selected {Level.GameState.SelectedCreature.name} (Selected {AnimatorBool(Level.Green, "Selected")}, controller {controller.enabled}); "
             + $"Purple Selected {AnimatorBool(Level.Purple, "Selected")}, controller {purpleController.enabled}");
-        Show("2 recolour to green", $"sound played {Level.Colors.ColorChangeSound.isPlaying}");
-        Show("2a ColorObjBasic", $"yellow block {ColorOf(Level.Block)}");
-        Show("2b CameraColorObj", $"background {Level.Background.GetComponent<Camera>().backgroundColor}");
-        Show("2c ColorPhysicsObj", $"green crate mass {Level.Crate.GetComponent<Rigidbody2D>().mass}");
-        Show("2d ColorObjToggle", $"red bridge active {Level.BridgeToggle.ToggleObject.activeSelf}");
-        Show("2f ColorDoor", $"green door collider enabled {Level.Door.GetComponent<Collider2D>().enabled}");
+        Show("recolour to green", $"sound played {Level.Colors.ColorChangeSound.isPlaying}");
+        Show("ColorObjBasic", $"yellow block {ColorOf(Level.Block)}");
+        Show("CameraColorObj", $"background {Level.Background.GetComponent<Camera>().backgroundColor}");
+        Show("ColorPhysicsObj", $"green crate mass {Level.Crate.GetComponent<Rigidbody2D>().mass}");
+        Show("ColorObjToggle", $"red bridge active {Level.BridgeToggle.ToggleObject.activeSelf}");
+        Show("ColorDoor", $"green door collider enabled {Level.Door.GetComponent<Collider2D>().enabled}");
 
         Rigidbody2D body = Level.Green.GetComponent<Rigidbody2D>();
         controller.gameObject.SendMessage("OnTriggerEnter2D", Level.Ground);
@@ -70,12 +70,12 @@ static class Program
         Engine.Press(KeyCode.A);
         Engine.Frame(DeltaTime);
         Engine.Release(KeyCode.A);
-        Show("3 move", $"{onGround}, {jump}, A in the air {body.velocity}; Purple (deselected) {Level.Purple.GetComponent<Rigidbody2D>().velocity}");
+        Show("move", $"{onGround}, {jump}, A in the air {body.velocity}; Purple (deselected) {Level.Purple.GetComponent<Rigidbody2D>().velocity}");
 
         Level.Purple.gameObject.SendMessage("OnMouseEnter");
         bool over = AnimatorBool(Level.Purple, "MouseOver");
         Level.Purple.gameObject.SendMessage("OnMouseExit");
-        Show("4 hover", $"enter MouseOver {over}, exit MouseOver {AnimatorBool(Level.Purple, "MouseOver")}");
+        Show("hover", $"enter MouseOver {over}, exit MouseOver {AnimatorBool(Level.Purple, "MouseOver")}");
 
         bool isOn = false;
         Level.Switch.SwitchToggled += (sender, args) => isOn = args.IsOn;
@@ -90,31 +90,31 @@ static class Program
         Level.Platform.gameObject.SendMessage("OnTriggerExit2D", Level.Green.GetComponent<Collider2D>());
         string left = $"Green leaves: parent {Level.Green.transform.parent?.name ?? "none"}";
         Level.Switch.gameObject.SendMessage("OnCollisionExit2D", new Collision2D());
-        Show("5 weighted switch", $"{pressed}; crate leaves: IsOn {isOn}, Pressed {AnimatorBool(Level.Switch, "Pressed")}, OffSound {Level.Switch.OffSound.isPlaying}");
+        Show("weighted switch", $"{pressed}; crate leaves: IsOn {isOn}, Pressed {AnimatorBool(Level.Switch, "Pressed")}, OffSound {Level.Switch.OffSound.isPlaying}");
         Run(2);
-        Show("6 activated platform", $"on {raised}; {left}; off back to {Level.Platform.transform.position}");
-        Show("7 activated sprite swap", $"on {lightOn}, off {light.sprite.name}");
+        Show("activated platform", $"on {raised}; {left}; off back to {Level.Platform.transform.position}");
+        Show("activated sprite swap", $"on {lightOn}, off {light.sprite.name}");
 
         Engine.Press(KeyCode.LeftShift);
         Run(1);
         float early = Level.Star.GetComponent<Rigidbody2D>().gravityScale;
         Run(1.5f);
         Engine.Release(KeyCode.LeftShift);
-        Show("11 falling stars", $"LeftShift held 1 s: gravityScale {early}, 2.5 s: {Level.Star.GetComponent<Rigidbody2D>().gravityScale}");
+        Show("falling stars", $"LeftShift held 1 s: gravityScale {early}, 2.5 s: {Level.Star.GetComponent<Rigidbody2D>().gravityScale}");
 
         Engine.MousePosition = new Vector3(460, 360, 0);
         Engine.Frame(DeltaTime);
-        Show("12 cursor", $"mouse (460, 360): cursor at {Level.Pointer.transform.position}, system cursor visible {Cursor.visible}");
+        Show("cursor", $"mouse (460, 360): cursor at {Level.Pointer.transform.position}, system cursor visible {Cursor.visible}");
 
         LineRenderer line = Level.Line.GetComponent<LineRenderer>();
-        Show("13 line", $"{line.positionCount} points: {line.GetPosition(0)} {line.GetPosition(1)} {line.GetPosition(2)}");
+        Show("line", $"{line.positionCount} points: {line.GetPosition(0)} {line.GetPosition(1)} {line.GetPosition(2)}");
 
         GameObject marker = Level.Door.XSpriteObj;
         Level.Door.gameObject.SendMessage("OnTriggerEnter2D", Level.Green.GetComponent<Collider2D>());
         Run(0.5f);
-        Show("8 finish the level", $"Green at the door: marker left {(bool)marker}, door {ColorOf(Level.Door)}");
+        Show("finish the level", $"Green at the door: marker left {(bool)marker}, door {ColorOf(Level.Door)}");
         Run(3.5f);
-        Show("9 next scene", $"after the end sequence: build index {SceneManager.GetActiveScene().buildIndex}");
+        Show("next scene", $"after the end sequence: build index {SceneManager.GetActiveScene().buildIndex}");
 
         Engine.Frame(DeltaTime);
         Level.Green.gameObject.SendMessage("OnMouseDown");
@@ -124,13 +124,13 @@ static class Program
         Engine.Frame(DeltaTime);
         Engine.Release(KeyCode.LeftControl);
         Engine.Release(KeyCode.R);
-        Show("10 restart", $"Ctrl+R: build index {SceneManager.GetActiveScene().buildIndex}, new objects {Level.Green != before}, selected {Level.GameState.SelectedCreature?.name ?? "none"}");
+        Show("restart", $"Ctrl+R: build index {SceneManager.GetActiveScene().buildIndex}, new objects {Level.Green != before}, selected {Level.GameState.SelectedCreature?.name ?? "none"}");
 
         Engine.Frame(DeltaTime);
         Level.Green.gameObject.SendMessage("OnMouseDown");
         Run(1);
         Level.Door.gameObject.SendMessage("OnTriggerEnter2D", Level.Green.GetComponent<Collider2D>());
         Run(3.5f);
-        Show("9 exit", $"the last scene's end sequence quit the game: {Engine.QuitCalled}");
+        Show("exit", $"the last scene's end sequence quit the game: {Engine.QuitCalled}");
     }
 }
