@@ -17,7 +17,8 @@ public class WeightedSwitch : SwitchObject
 
         set
         {
-            // Each new contact while pressed fires the on event and sound again; a body leaving doesn't.
+            // Each new contact while pressed fires the on event and sound again; a body leaving
+            // doesn't.
             if (value >= 1 && value > _Contacts)
             {
                 SwitchEnabled = true;
